@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 
-using IS3.NET;
-
 namespace IS3
 {
     public class Dims

@@ -2,8 +2,6 @@ using System;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 
-using IS3.NET;
-
 namespace IS3
 {
     public class Draw

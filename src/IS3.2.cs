@@ -60,6 +60,23 @@ namespace IS3
         PixelsPerCM = 3,
     }
 
+    /// <summary>
+    /// Values are the LOGFONT weights, 0 and 100 to 900 in steps of 100, marshalled as a 32-bit int.
+    /// </summary>
+    public enum enumFontWeight : int
+    {
+        DontCare = 0,
+        Thin = 100,
+        ExtraLight = 200,
+        Light = 300,
+        Normal = 400,
+        Medium = 500,
+        SemiBold = 600,
+        Bold = 700,
+        ExtraBold = 800,
+        Heavy = 900,
+    }
+
     public enum enumGuessFileType : UInt32
     {
         Unknown = 0,
