@@ -624,11 +624,9 @@ namespace IS3
             double fFadeWidthRatio);
 
         /// <summary>
-        /// The managed name says RGB16 while the entry point named here is the one actually bound;
-        /// renaming either side changes which export is loaded. bX555 selects the 5-5-5 layout and
-        /// bSetHighBitIn555 applies only to that layout.
+        /// bX555 selects the 5-5-5 layout and bSetHighBitIn555 applies only to that layout.
         /// </summary>
-        [DllImport("_ISource30.dll", EntryPoint = "_IS3RGB24ToRGB1")]
+        [DllImport("_ISource30.dll", EntryPoint = "_IS3RGB24ToRGB16")]
         public static extern bool IS3RGB24ToRGB16(IntPtr pRGB24, uint uWidth, uint uHeight,
             IntPtr pRGB16, bool bX555, bool bSetHighBitIn555);
 

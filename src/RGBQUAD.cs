@@ -3,19 +3,19 @@ using System.Runtime.InteropServices;
 namespace IS3
 {
     /// <summary>
-    /// Red sits at offset 0 here, the order the rgb field names suggest.
+    /// Blue sits at offset 0 and red at 2, the Win32 palette order that every pPal takes.
     /// </summary>
     [StructLayout(LayoutKind.Explicit, Size = 4)]
     public struct RGBQUAD
     {
         [FieldOffset(0)]
-        public byte rgbRed;
+        public byte rgbBlue;
 
         [FieldOffset(1)]
         public byte rgbGreen;
 
         [FieldOffset(2)]
-        public byte rgbBlue;
+        public byte rgbRed;
 
         [FieldOffset(3)]
         public byte rgbReserved;

@@ -164,11 +164,7 @@ namespace IS3
         public static extern bool IS3IsOneBitTIFF(IntPtr hSource, uint uFrameIdx);
 
 
-        /// <summary>
-        /// This entry point name has two leading underscores, unlike the others; it must match the
-        /// export exactly or the call throws EntryPointNotFoundException.
-        /// </summary>
-        [DllImport("_ISource30.dll", EntryPoint = "__IS3SetTIFFOutputStripSize")]
+        [DllImport("_ISource30.dll", EntryPoint = "_IS3SetTIFFOutputStripSize")]
         public static extern void IS3SetTIFFOutputStripSize(int iSize);
 
 
@@ -182,11 +178,8 @@ namespace IS3
         [DllImport("_ISource30.dll", EntryPoint = "_IS3SetTIFFNoConvertCMYK")]
         public static extern void IS3SetTIFFNoConvertCMYK(bool bNoConvert);
 
-        /// <summary>
-        /// Private with no wrapper here, so it is unreachable from outside this class.
-        /// </summary>
         [DllImport("_ISource30.dll", EntryPoint = "_IS3SetTIFFOutputIPTCDataBlock")]
-        private static extern void IS3SetTIFFOutputIPTCDataBlock(IntPtr pData, uint uDataCount);
+        public static extern void IS3SetTIFFOutputIPTCDataBlock(IntPtr pData, uint uDataCount);
 
 
         [DllImport("_ISource30.dll", EntryPoint = "_IS3GetTLAInputTagCount")]
