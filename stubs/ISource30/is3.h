@@ -44,6 +44,13 @@ typedef struct
 	uint32_t uWritten;
 } IS3Dest;
 
+/* DPIStruct; uDPIUnits as enumDPIUnits. */
+typedef struct
+{
+	uint32_t uDPIx, uDPIy, uDPIUnits;
+} IS3DPI;
+enum { DPI_NO_UNITS = 1, DPI_PIXELS_PER_INCH = 2, DPI_PIXELS_PER_CM = 3 };
+
 void is3SetError(int iErr);
 int is3DestWrite(IS3Dest *hDest, const void *pData, uint32_t uLen);
 const unsigned char *is3FindJPGSegment(const IS3Source *hSource, int iMarker, const char *pID, uint32_t uIDLen, uint32_t *puLen);
