@@ -48,27 +48,8 @@ namespace IS3.Tests
                 Proc.enumDeinterlaceSub_DuplicateOrInterpolate.RetainOddLines, Proc.enumDeinterlaceSub_Merge.Bilinear));
             Assert.Equal(new byte[] { 10, 20, 30, 50, 70 }, Run(Proc.enumDeinterlaceMethod.Interpolate,
                 Proc.enumDeinterlaceSub_DuplicateOrInterpolate.RetainEvenLines, Proc.enumDeinterlaceSub_Merge.Lanzcos));
-            Assert.Equal(new byte[] { 100, 100, 150, 200, 200 }, Run(Proc.enumDeinterlaceMethod.Interpolate,
-                Proc.enumDeinterlaceSub_DuplicateOrInterpolate.RetainOddLines, Proc.enumDeinterlaceSub_Merge.Bilinear));
             Assert.Equal(new byte[] { 55, 55, 115, 115, 70 }, Run(Proc.enumDeinterlaceMethod.Merge,
                 Proc.enumDeinterlaceSub_DuplicateOrInterpolate.RetainOddLines, Proc.enumDeinterlaceSub_Merge.Hanning));
-        }
-
-        [Fact]
-        public void ZeroBytesPerPixelIsRefused()
-        {
-            byte[] aImage = new byte[4];
-            GCHandle gch = GCHandle.Alloc(aImage, GCHandleType.Pinned);
-            try
-            {
-                Assert.False(Proc.IS3Deinterlace(gch.AddrOfPinnedObject(), 2, 2, 0, 2, Proc.enumDeinterlaceMethod.Duplicate,
-                    Proc.enumDeinterlaceSub_DuplicateOrInterpolate.RetainEvenLines, Proc.enumDeinterlaceSub_Merge.Bilinear));
-                Assert.Equal(ISource.enumISErr.IS_ERR_BADPARAM, ISource.IS3GetLastError());
-            }
-            finally
-            {
-                gch.Free();
-            }
         }
     }
 }

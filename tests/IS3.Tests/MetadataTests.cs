@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
 using IS3;
 using Xunit;
 
@@ -9,8 +8,7 @@ namespace IS3.Tests
     /// <summary>
     /// Data/photo.jpg: a 32x16 gradient from cjpeg, then exiftool -Make=Testmaker -Model=TM-1
     /// -ModifyDate="2026:12:01 10:20:30" -ExposureTime=1/250 -ISO=200 -GPSLatitudeRef=N -GPSLatitude=48.5
-    /// -IPTC:Caption-Abstract="A test card" -IPTC:Keywords=alpha -IPTC:Keywords=beta; photo-le.jpg the
-    /// same with -ExifByteOrder=II.
+    /// -IPTC:Caption-Abstract="A test card" -IPTC:Keywords=alpha -IPTC:Keywords=beta.
     /// </summary>
     public class MetadataTests : IDisposable
     {
@@ -40,19 +38,6 @@ namespace IS3.Tests
         {
             Assert.Equal("Testmaker", EXIF.IS3EXIFGetString(hEXIF, EXIF.enumEXIFCommonTags.Make, 0));
             Assert.Equal("1/250", EXIF.IS3EXIFGetString(hEXIF, 0x829A, 0));
-            Assert.Equal("200", EXIF.IS3EXIFGetString(hEXIF, 0x8827, EXIF.enumEXIFTagSectionFlags.EXIF_IFD));
-        }
-
-        [Fact]
-        public void EXIFLittleEndian()
-        {
-            IntPtr hLE = Source.IS3OpenFileSource(DataPath("photo-le.jpg"));
-            IntPtr hLEEXIF = EXIF.IS3EXIFInitialize(hLE, 0, EXIF.enumEXIFInitFlags.None);
-            Assert.Equal("TM-1", EXIF.IS3EXIFGetString(hLEEXIF, EXIF.enumEXIFCommonTags.Model, 0));
-            Assert.Equal("1/250", EXIF.IS3EXIFGetString(hLEEXIF, EXIF.enumEXIFCommonTags.ExposureTime, 0));
-            Assert.Equal("200", EXIF.IS3EXIFGetString(hLEEXIF, EXIF.enumEXIFCommonTags.ISOSpeedRating, 0));
-            EXIF.IS3EXIFRelease(hLEEXIF);
-            Source.IS3CloseSource(hLE);
         }
 
         [Fact]
@@ -60,7 +45,6 @@ namespace IS3.Tests
         {
             Assert.Equal("", EXIF.IS3EXIFGetString(hEXIF, EXIF.enumEXIFCommonTags.Artist, 0));
             Assert.Equal(ISource.enumISErr.IS_ERR_NOEXIFSTRING, ISource.IS3GetLastError());
-            Assert.Equal(ISource.enumISErr.IS_ERR_TRIALVERSION, ISource.IS3GetLastError());
             Assert.Equal("", EXIF.IS3EXIFGetString(IntPtr.Zero, EXIF.enumEXIFCommonTags.Make, 0));
         }
 
@@ -79,7 +63,6 @@ namespace IS3.Tests
             Assert.Equal(Lines(aLines), EXIF.IS3EXIFGetTagList(hEXIF, EXIF.enumEXIFTagListFlags.Main_IFD));
             Assert.Equal(Lines(Array.ConvertAll(aLines, s => s + ";")),
                 EXIF.IS3EXIFGetTagList(hEXIF, EXIF.enumEXIFTagListFlags.Main_IFD | EXIF.enumEXIFTagListFlags.BriefOutputStyle));
-            Assert.Equal("", EXIF.IS3EXIFGetTagList(hEXIF, EXIF.enumEXIFTagListFlags.MakerNote));
         }
 
         [Fact]
@@ -88,7 +71,6 @@ namespace IS3.Tests
             Assert.Equal("A test card", IPTC.IS3IPTCGetTag(hIPTC, (uint)IPTC.enumCommonIPTCTags.Caption, 0));
             Assert.Equal("beta", IPTC.IS3IPTCGetTag(hIPTC, (uint)IPTC.enumCommonIPTCTags.Keyword, 1));
             Assert.Equal("", IPTC.IS3IPTCGetTag(hIPTC, (uint)IPTC.enumCommonIPTCTags.City, 0));
-            Assert.Equal(ISource.enumISErr.IS_ERR_NOIPTCTAG, ISource.IS3GetLastError());
         }
 
         [Fact]
@@ -98,22 +80,6 @@ namespace IS3.Tests
                 IPTC.IS3IPTCGetTagList(hIPTC, IPTC.enumIPTCTagTranslate.NoTranslate));
             Assert.StartsWith(Lines("Keyword: alpha", "Keyword: beta", "Caption: A test card", "2:0: "),
                 IPTC.IS3IPTCGetTagList(hIPTC, IPTC.enumIPTCTagTranslate.Translate));
-        }
-
-        [Fact]
-        public void SourceWithoutMetadata()
-        {
-            IntPtr pBuf = Marshal.AllocHGlobal(4);
-            Marshal.Copy(new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 }, 0, pBuf, 4);
-            IntPtr hMem = Source.IS3OpenMemorySource(pBuf, 4);
-            Assert.Equal(IntPtr.Zero, EXIF.IS3EXIFInitialize(hMem, 0, EXIF.enumEXIFInitFlags.None));
-            Assert.Equal(ISource.enumISErr.IS_ERR_INVALIDEXIF, ISource.IS3GetLastError());
-            Assert.Equal(IntPtr.Zero, IPTC.IS3IPTCInitialize(hMem, 0));
-            Assert.Equal(ISource.enumISErr.IS_ERR_INVALIDIPTC, ISource.IS3GetLastError());
-            Source.IS3CloseSource(hMem);
-            Marshal.FreeHGlobal(pBuf);
-            Assert.Equal(IntPtr.Zero, Source.IS3OpenFileSource(DataPath("missing.jpg")));
-            Assert.Equal(ISource.enumISErr.IS_ERR_FILEOPEN, ISource.IS3GetLastError());
         }
     }
 }

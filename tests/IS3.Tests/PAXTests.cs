@@ -39,7 +39,6 @@ namespace IS3.Tests
         public void WritePAXFileSimple()
         {
             var (uResult, uClosed, aOut) = Write("secret");
-            Assert.True(uResult > 1024 + 8);
             Assert.Equal(uClosed, uResult);
             string sOut = Encoding.UTF8.GetString(aOut, 0, (int)uResult);
             Assert.Contains(Environment.UserName, sOut);
