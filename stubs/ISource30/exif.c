@@ -177,29 +177,31 @@ IS3API int _IS3EXIFGetString(IS3EXIF *h, uint32_t uTag, uint32_t uFlags, char **
 /* One "Name: value" line per entry of the sections in uFlags, in the order read, joined by '\n'. */
 IS3API int _IS3EXIFGetTagList(IS3EXIF *h, char **phString, uint32_t *puLen, uint32_t uFlags)
 {
-	uint32_t i, n;
-	char sName[16];
-	const char *pName;
-	char *pText = NULL;
+	uint32_t i, n, uLines = 0;
+	char sLine[40];
+	char *pText;
 	*phString = NULL;
 	*puLen = 0;
 	if (!h) { is3SetError(IS_ERR_BADPARAM); return 0; }
-	for (i = 0; i < h->uEntries; i++)
+	pText = is3Append(NULL, puLen, "", 0);
+	for (i = 0; i < h->uEntries && pText; i++)
 	{
 		if (!(h->pEntries[i].uSection & uFlags)) continue;
-		sprintf(sName, "0x%04X", h->pEntries[i].uTag);
-		pName = sName;
+		sprintf(sLine, "%s0x%04X: ", uLines ? "\n" : "", h->pEntries[i].uTag);
 		for (n = 0; n < sizeof g_Names / sizeof g_Names[0]; n++)
-			if (g_Names[n].uTag == h->pEntries[i].uTag) pName = g_Names[n].pName;
-		if (pText) pText = is3Append(pText, puLen, "\n", 1);
-		else pText = is3Append(NULL, puLen, "", 0);
-		if (pText) pText = is3Append(pText, puLen, pName, (uint32_t)strlen(pName));
-		if (pText) pText = is3Append(pText, puLen, ": ", 2);
+			if (g_Names[n].uTag == h->pEntries[i].uTag) sprintf(sLine, "%s%s: ", uLines ? "\n" : "", g_Names[n].pName);
+		uLines++;
+		pText = is3Append(pText, puLen, sLine, (uint32_t)strlen(sLine));
 		if (pText) pText = appendValue(h, &h->pEntries[i], pText, puLen);
 		if (pText && (uFlags & BRIEF_OUTPUT_STYLE)) pText = is3Append(pText, puLen, ";", 1);
-		if (!pText) { *puLen = 0; return 0; }
 	}
-	if (!pText) { is3SetError(IS_ERR_NOEXIFSTRING); return 0; }
+	if (pText && !uLines)
+	{
+		free(pText);
+		pText = NULL;
+		is3SetError(IS_ERR_NOEXIFSTRING);
+	}
+	if (!pText) { *puLen = 0; return 0; }
 	*phString = pText;
 	return 1;
 }
