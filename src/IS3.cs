@@ -165,7 +165,7 @@ namespace IS3
         /// if your buffer was too small.</param>
         /// <returns></returns>
         [DllImport("_ISource30.dll", EntryPoint = "_IS3EXIFGetThumbnail")]
-        public static extern bool IS3EXIFGetThumbnail(IntPtr hEXIF, IntPtr phData, uint puDataLen);
+        public static extern bool IS3EXIFGetThumbnail(IntPtr hEXIF, ref IntPtr phData, ref uint puDataLen);
 
         /// <summary>
         /// Releases the EXIF object.

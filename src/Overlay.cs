@@ -56,10 +56,10 @@ namespace IS3
         public enum enumAlphaBlend8BitGrayTags : uint
         {
             /// <summary>
-            /// These values are 0 and 1 by position and are not bit flags.
+            /// These are bit values: 1 marks an 8bpp bottom image (0 a 1bpp one), 2 a 16bpp one.
             /// </summary>
-            Bottom_8bpp,                    ///< if set, bottom image is 8bpp, = 0 1bpp
-            Bottom_16bpp,                   ///< if set, bottom image is 16bpp, no matter what bit 1 says.
+            Bottom_8bpp = 0x00000001,       ///< if set, bottom image is 8bpp, = 0 1bpp
+            Bottom_16bpp = 0x00000002,      ///< if set, bottom image is 16bpp, no matter what bit 1 says.
         };
 
         /// <summary>
