@@ -22,7 +22,7 @@ namespace IS3
             DT_BOTTOM					= 0x0008,
             DT_WORDBREAK				= 0x0010,
             DT_SINGLELINE				= 0x0020,
-            DT_EXPANTA_TABS		        = 0x0040,
+            DT_EXPANDTABS				= 0x0040,
             DT_TABSTOP					= 0x0080,
             DT_NOCLIP					= 0x0100,
             DT_EXTERNALLEADING	        = 0x0200,

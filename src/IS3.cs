@@ -621,7 +621,7 @@ namespace IS3
             IS_ERR_BUFTOOSMALL,              ///< output buffer too small.
             IS_ERR_TOOMANYCOLORS,            ///< only 255 colors allowed in 8 bpp mode (256th color is needed for transparent color).
             IS_ERR_INVALIDTGA,               ///< invalid TGA file.
-            IS_ERR_NOTGATHUMBNAIL,           ///< no Targo thumbnail available.
+            IS_ERR_NOTGATHUMBNAIL,           ///< no Targa thumbnail available.
             IS_ERR_RESERVED3,					///< Unused code (NO LONGER USED)
             IS_ERR_CREATEDIB,                ///< error while creating DIB.
             IS_ERR_NOLZW,                    ///< LZW compression not supported.

@@ -472,7 +472,7 @@ namespace IS3
 		/// a backward move through this signature.
 		/// </summary>
 		public delegate bool UserSourceSeek(uint uOffset,[MarshalAs(UnmanagedType.U4)] enumSeekOrigin uOrigin,uint uUserData);
-		public delegate bool UserSourceGetPos(uint uUserDate,out uint uPos);
+		public delegate bool UserSourceGetPos(uint uUserData,out uint uPos);
 		public delegate bool UserSourceGetSize(uint uUserData,out uint uSize);
 		public delegate bool UserSourceEOF(uint uUserData);
     
