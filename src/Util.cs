@@ -301,13 +301,13 @@ namespace IS3
         public static void IS3SetJPGDownsampleFactors(enumJPGDownsample sample)
         {
             // Ten slots although only the first three are set; the rest stay zero.
-            uint[] a = new uint[10];
-            uint[] b = new uint[10];
+            uint[] uHFactors = new uint[10];
+            uint[] uVFactors = new uint[10];
 
             // Default handles let the finally block test IsAllocated even when pinning never
             // happened.
-            System.Runtime.InteropServices.GCHandle gchH = default(System.Runtime.InteropServices.GCHandle);
-            System.Runtime.InteropServices.GCHandle gchV = default(System.Runtime.InteropServices.GCHandle);
+            GCHandle gchH = default(GCHandle);
+            GCHandle gchV = default(GCHandle);
 
             try 
             {
@@ -316,23 +316,23 @@ namespace IS3
                     // Factor 1 for all three components, for example 1x1, so no chroma is dropped.
                     case enumJPGDownsample.HiQuality:
                         //High quality = 1 factor
-                        a[0] = 1;
-                        a[1] = 1;
-                        a[2] = 1;
-                        b[0] = 1;
-                        b[1] = 1;
-                        b[2] = 1;
+                        uHFactors[0] = 1;
+                        uHFactors[1] = 1;
+                        uHFactors[2] = 1;
+                        uVFactors[0] = 1;
+                        uVFactors[1] = 1;
+                        uVFactors[2] = 1;
                         break;
                     // Factor 2 in both directions for every component, which halves each
                     // dimension.
                     case enumJPGDownsample.LowQuality:
                         //Low quality = 2 factor
-                        a[0] = 2;
-                        a[1] = 2;
-                        a[2] = 2;
-                        b[0] = 2;
-                        b[1] = 2;
-                        b[2] = 2;
+                        uHFactors[0] = 2;
+                        uHFactors[1] = 2;
+                        uHFactors[2] = 2;
+                        uVFactors[0] = 2;
+                        uVFactors[1] = 2;
+                        uVFactors[2] = 2;
                         break;
                     default:
                         // The return still runs the finally block; both handles are unallocated
@@ -343,13 +343,10 @@ namespace IS3
 
                 // Pinning keeps the arrays from moving while the native call reads them; they are
                 // unpinned right after it returns.
-                gchH = System.Runtime.InteropServices.GCHandle.Alloc(a, System.Runtime.InteropServices.GCHandleType.Pinned);
-                IntPtr pH = gchH.AddrOfPinnedObject();
+                gchH = GCHandle.Alloc(uHFactors, GCHandleType.Pinned);
+                gchV = GCHandle.Alloc(uVFactors, GCHandleType.Pinned);
 
-                gchV = System.Runtime.InteropServices.GCHandle.Alloc(b, System.Runtime.InteropServices.GCHandleType.Pinned);
-                IntPtr pV = gchV.AddrOfPinnedObject();
-
-                IS3SetJPGDownsampleFactors(pH, pV);
+                IS3SetJPGDownsampleFactors(gchH.AddrOfPinnedObject(), gchV.AddrOfPinnedObject());
             }
             catch { }
             finally
