@@ -204,9 +204,9 @@ namespace IS3
                     // terminator is still cut off correctly. With a zero length the text is read
                     // up to its terminator instead.
                     if (pBuffer != IntPtr.Zero && uSize > 0)
-                        return Marshal.PtrToStringAnsi(pBuffer, (int)uSize).Trim().Replace('\n'.ToString(), Environment.NewLine);
+                        return Marshal.PtrToStringAnsi(pBuffer, (int)uSize).Trim().Replace("\n", Environment.NewLine);
                     else if (pBuffer != IntPtr.Zero)
-                        return Marshal.PtrToStringAnsi(pBuffer).Trim().Replace('\n'.ToString(), Environment.NewLine);
+                        return Marshal.PtrToStringAnsi(pBuffer).Trim().Replace("\n", Environment.NewLine);
                     else
                         return String.Empty;
                 }
@@ -275,9 +275,9 @@ namespace IS3
                     // "a\r\nb" on Windows. Trim drops leading and trailing white space, including
                     // the last line break.
                     if (pBuffer != IntPtr.Zero && uSize > 0)
-                        return Marshal.PtrToStringAnsi(pBuffer, (int)uSize).Trim().Replace('\n'.ToString(), Environment.NewLine);
+                        return Marshal.PtrToStringAnsi(pBuffer, (int)uSize).Trim().Replace("\n", Environment.NewLine);
                     else if (pBuffer != IntPtr.Zero)
-                        return Marshal.PtrToStringAnsi(pBuffer).Trim().Replace('\n'.ToString(), Environment.NewLine);
+                        return Marshal.PtrToStringAnsi(pBuffer).Trim().Replace("\n", Environment.NewLine);
                     else
                         return String.Empty;
                 }
@@ -469,9 +469,9 @@ namespace IS3
 
                 //check if the buffer size, was a good number, and it's not null so it contains some data.
                 if (pBuffer != IntPtr.Zero && nBufferSize > 0)
-                    return Marshal.PtrToStringAnsi(pBuffer, (int)nBufferSize).Trim().Replace('\n'.ToString(), Environment.NewLine);
+                    return Marshal.PtrToStringAnsi(pBuffer, (int)nBufferSize).Trim().Replace("\n", Environment.NewLine);
                 else if (pBuffer != IntPtr.Zero)
-                    return Marshal.PtrToStringAnsi(pBuffer).Trim().Replace('\n'.ToString(), Environment.NewLine);
+                    return Marshal.PtrToStringAnsi(pBuffer).Trim().Replace("\n", Environment.NewLine);
                 else
                     return String.Empty;
             }
@@ -519,9 +519,9 @@ namespace IS3
                 // A zero length falls back to reading up to the terminator. A null pointer yields
                 // an empty string.
                 if (pBuffer != IntPtr.Zero && nBufferSize > 0)
-                    return Marshal.PtrToStringAnsi(pBuffer, (int)nBufferSize).Trim().Replace('\n'.ToString(), Environment.NewLine);
+                    return Marshal.PtrToStringAnsi(pBuffer, (int)nBufferSize).Trim().Replace("\n", Environment.NewLine);
                 else if (pBuffer != IntPtr.Zero)
-                    return Marshal.PtrToStringAnsi(pBuffer).Trim().Replace('\n'.ToString(), Environment.NewLine);
+                    return Marshal.PtrToStringAnsi(pBuffer).Trim().Replace("\n", Environment.NewLine);
                 else
                     return string.Empty;
             }
