@@ -83,9 +83,10 @@ IS3API uint32_t _IS3WritePNG(IS3Dest *hDest, const unsigned char *pImg, uint32_t
 	png_text *volatile pTexts = NULL;
 	png_bytep *volatile pRows = NULL;
 	uint32_t uStart, i;
-	int bTypeOK = uColorType == 0 || uColorType == 3 || (uBitDepth == 8 && (uColorType == 2 || uColorType == 4 || uColorType == 6));
+	int bTypeOK = uColorType == PNG_COLOR_TYPE_GRAY || uColorType == PNG_COLOR_TYPE_PALETTE
+		|| (uBitDepth == 8 && (uColorType == PNG_COLOR_TYPE_RGB || uColorType == PNG_COLOR_TYPE_GRAY_ALPHA || uColorType == PNG_COLOR_TYPE_RGB_ALPHA));
 	if (!hDest || !pImg || !uWidth || !uHeight || (uBitDepth != 1 && uBitDepth != 8) || !bTypeOK
-		|| (uColorType == 3 && (!pPal || !uColors || uColors > (1u << uBitDepth))))
+		|| (uColorType == PNG_COLOR_TYPE_PALETTE && (!pPal || !uColors || uColors > (1u << uBitDepth))))
 	{
 		is3SetError(IS_ERR_BADPARAM);
 		return 0;
@@ -110,7 +111,7 @@ IS3API uint32_t _IS3WritePNG(IS3Dest *hDest, const unsigned char *pImg, uint32_t
 	png_set_write_fn(png, &writer, onPNGWrite, onPNGFlush);
 	png_set_IHDR(png, info, uWidth, uHeight, (int)uBitDepth, (int)uColorType,
 		(uFlags & PNG_INTERLACED) ? PNG_INTERLACE_ADAM7 : PNG_INTERLACE_NONE, PNG_COMPRESSION_TYPE_DEFAULT, PNG_FILTER_TYPE_DEFAULT);
-	if (uColorType == 3)
+	if (uColorType == PNG_COLOR_TYPE_PALETTE)
 	{
 		/* RGBQUAD entries: blue, green, red, reserved. */
 		for (i = 0; i < uColors; i++)
